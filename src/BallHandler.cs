@@ -65,6 +65,7 @@ public class BallHandler : MonoBehaviour
 			isInPlay = false;
 			isInScoringAnimation = true;
 			rigidbody.velocity = Vector3.zero;
+			otherCup = other;
 
 			// Wait a bit before doing anything
 			Invoke("TriggerScore", 2.5f);
@@ -73,15 +74,12 @@ public class BallHandler : MonoBehaviour
 			isInPlay = false;
 			isInScoringAnimation = true;
 			rigidbody.velocity = Vector3.zero;
+			otherCup = other;
 
 			// Wait a bit before doing anything
 			Invoke("TriggerScore", 2.5f);
 			break;
 		}
-
-		// Stored for every trigger, not only cups, so a later non-cup trigger inside the 2.5
-		// second wait replaces the cup TriggerScore reads.
-		otherCup = other;
 	}
 
 	private void FixedUpdate()

@@ -92,6 +92,19 @@ public class GameTests
 		Assert.Equal(new Vector3(0f, 8f, 0f), At("Ball"));
 	}
 
+	[Fact]
+	public void OtherTriggerInTheWaitStillScoresTheCup()
+	{
+		Play(TwoPlayers + "wait 1.6\nhit CupPlayerOne\n");
+		GameObject cup = Find("CupPlayerOne"), ball = Find("Ball");
+		Collider other = new GameObject("Net") { tag = "Net" }.AddComponent<Collider>();
+		other.isTrigger = true;
+		ball.SendMessage("OnTriggerEnter", other);
+		Time.Run(2.5f);
+		Assert.Equal("Score: 1", GameManager.instance.player2ScoreText.text);
+		Assert.True(cup == null && Find("Ball") != null);
+	}
+
 	[Theory]
 	[InlineData(TwoPlayers, "CupPlayerTwo", "Player 1 is Victorious!")]
 	[InlineData(OnePlayer, "CupPlayerOne", "Computer is Victorious!")]
