@@ -58,6 +58,12 @@ public class BallHandler : MonoBehaviour
 
 	private void OnTriggerEnter(Collider other)
 	{
+		// The first cup entered is the one scored; later triggers in the wait are ignored.
+		if (isInScoringAnimation)
+		{
+			return;
+		}
+
 		// If the ball hits a player's cup, the other player just scored
 		switch (other.gameObject.tag)
 		{

@@ -95,7 +95,7 @@ public class GameTests
 	[Fact]
 	public void OtherTriggerInTheWaitStillScoresTheCup()
 	{
-		Play(TwoPlayers + "wait 1.6\nhit CupPlayerOne\n");
+		Play(TwoPlayers + "wait 1.6\nhit CupPlayerOne\nhit CupPlayerTwo\n");
 		GameObject cup = Find("CupPlayerOne"), ball = Find("Ball");
 		Collider other = new GameObject("Net") { tag = "Net" }.AddComponent<Collider>();
 		other.isTrigger = true;
